@@ -411,6 +411,7 @@ internal sealed class _SmallBasicProgram
     }
     internal static void proezdtoline()
     {
+        SmallBasicEV3Extension.Motor.ResetCount(((Primitive)("BC")));
         while (true)
         {
             if (!Primitive.ConvertToBoolean((SmallBasicEV3Extension.Motor.GetCount(((Primitive)("B"))) + SmallBasicEV3Extension.Motor.GetCount(((Primitive)("c")))) / ((Primitive)(2.000000)) < ((Primitive)(85.000000))))

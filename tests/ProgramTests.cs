@@ -30,13 +30,16 @@ public class ProgramTests
     {
         // Sensor 2 reads 20 (scaled 0) and sensor 3 reads 60 (scaled 100): u = -100, so C = 43 + 30, B = 43 - 30.
         // First in the crossing search, then in line() after the turn, the marker and the turn around.
+        // Between them, the drive onto the line counts from zero: two steps with 80 and 12, u = 100.
         var (lines, exitCode) = Run(Calibration
-            + "2 50 20 10 10 10 10 10 10 20 10 20\n"
-            + "3 48 60 10 10 10 10 10 12 30 30 50 60\n");
+            + "2 50 20 10 10 10 10 10 80 80 10 20 10 20\n"
+            + "3 48 60 10 10 10 10 10 12 12 12 30 30 50 60\n");
 
         Assert.Equal(new[]
         {
             "Motor.StartPower C 73", "Motor.StartPower B 13",
+            "Motor.StartPower C 13", "Motor.StartPower B 73",
+            "Motor.StartPower C 13", "Motor.StartPower B 73",
             "Motor.StartPower C 43", "Motor.StartPower B 43",
             "Motor.StartPower C 73", "Motor.StartPower B 13",
         }, lines.Where(line => line.StartsWith("Motor.StartPower")));
@@ -52,7 +55,7 @@ public class ProgramTests
         Assert.Equal(0, exitCode);
         Assert.Equal(5, lines.TakeWhile(line => line != "Motor.MoveSync BC 30 -30 170 false").Count(line => line == "Motor.Move Bc 20 50 true"));
         // The grabber opens at the marker and after the one red delivery; it closes only at the red stop.
-        Assert.Equal(1, lines.TakeWhile(line => line != "Motor.ResetCount BC").Count(line => line == "Motor.Move D 50 100 true"));
+        Assert.Equal(1, lines.TakeWhile(line => line != "Motor.StartPower BC 15").Count(line => line == "Motor.Move D 50 100 true"));
         Assert.Equal(2, lines.Count(line => line == "Motor.Move D 50 100 true"));
         Assert.Equal(1, lines.Count(line => line == "Motor.Move D -50 100 true"));
         // Six stops, and one more creep past the colour that is neither yellow nor red.
