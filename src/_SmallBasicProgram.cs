@@ -54,7 +54,7 @@ internal sealed class _SmallBasicProgram
         {
             num = ((Primitive)(2.000000));
             gotoline();
-            proezdtoline();
+            driveontoline();
             left();
             while (true)
             {
@@ -78,7 +78,7 @@ internal sealed class _SmallBasicProgram
         {
             num = ((Primitive)(6.000000));
             gotoline();
-            proezdtoline();
+            driveontoline();
             right();
             while (true)
             {
@@ -127,7 +127,7 @@ internal sealed class _SmallBasicProgram
             num = ((Primitive)(5.000000));
             gotoline();
         }
-        proezdtoline();
+        driveontoline();
         left();
         a = ((Primitive)(1.000000));
         while (true)
@@ -215,7 +215,7 @@ internal sealed class _SmallBasicProgram
                     num = ((Primitive)(2.000000));
                 }
                 gotoline();
-                proezdtoline();
+                driveontoline();
                 right();
                 SmallBasicEV3Extension.Motor.ResetCount(((Primitive)("BC")));
                 while (true)
@@ -305,7 +305,7 @@ internal sealed class _SmallBasicProgram
                     num = ((Primitive)(0.000000));
                 }
                 gotoline();
-                proezdtoline();
+                driveontoline();
                 if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(a == ((Primitive)(1.000000)), a == ((Primitive)(3.000000))), a == ((Primitive)(5.000000)))))
                 {
                     right();
@@ -409,7 +409,7 @@ internal sealed class _SmallBasicProgram
         SmallBasicEV3Extension.Motor.StartPower(((Primitive)("C")), gray - u * k);
         SmallBasicEV3Extension.Motor.StartPower(((Primitive)("B")), gray + u * k);
     }
-    internal static void proezdtoline()
+    internal static void driveontoline()
     {
         SmallBasicEV3Extension.Motor.ResetCount(((Primitive)("BC")));
         while (true)
