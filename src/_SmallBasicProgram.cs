@@ -10,7 +10,7 @@ internal sealed class _SmallBasicProgram
         min2 = ((Primitive)(100.000000));
         max2 = ((Primitive)(0.000000));
         i = ((Primitive)(0.000000));
-        sun = ((Primitive)(2.000000));
+        route = ((Primitive)(2.000000));
         num = ((Primitive)(0.000000));
         a = ((Primitive)(0.000000));
         gray = ((Primitive)(0.000000));
@@ -50,7 +50,7 @@ internal sealed class _SmallBasicProgram
         SmallBasicEV3Extension.LCD.Clear();
         SmallBasicEV3Extension.LCD.Text(((Primitive)(2.000000)), ((Primitive)(40.000000)), ((Primitive)(40.000000)), ((Primitive)(2.000000)), gray);
         Microsoft.SmallBasic.Library.Program.Delay(((Primitive)(50.000000)));
-        if (Primitive.ConvertToBoolean(sun == ((Primitive)(1.000000))))
+        if (Primitive.ConvertToBoolean(route == ((Primitive)(1.000000))))
         {
             num = ((Primitive)(2.000000));
             gotoline();
@@ -74,7 +74,7 @@ internal sealed class _SmallBasicProgram
             }
             SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
         }
-        else if (Primitive.ConvertToBoolean(sun == ((Primitive)(2.000000))))
+        else if (Primitive.ConvertToBoolean(route == ((Primitive)(2.000000))))
         {
             num = ((Primitive)(6.000000));
             gotoline();
@@ -111,7 +111,7 @@ internal sealed class _SmallBasicProgram
             line();
         }
         SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
-        if (Primitive.ConvertToBoolean(sun == ((Primitive)(1.000000))))
+        if (Primitive.ConvertToBoolean(route == ((Primitive)(1.000000))))
         {
             SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(40.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
             right();
@@ -119,7 +119,7 @@ internal sealed class _SmallBasicProgram
             num = ((Primitive)(1.000000));
             gotoline();
         }
-        else if (Primitive.ConvertToBoolean(sun == ((Primitive)(2.000000))))
+        else if (Primitive.ConvertToBoolean(route == ((Primitive)(2.000000))))
         {
             SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(40.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
             left();
@@ -459,7 +459,7 @@ internal sealed class _SmallBasicProgram
     private static Microsoft.SmallBasic.Library.Primitive min2;
     private static Microsoft.SmallBasic.Library.Primitive max2;
     private static Microsoft.SmallBasic.Library.Primitive i;
-    private static Microsoft.SmallBasic.Library.Primitive sun;
+    private static Microsoft.SmallBasic.Library.Primitive route;
     private static Microsoft.SmallBasic.Library.Primitive num;
     private static Microsoft.SmallBasic.Library.Primitive a;
     private static Microsoft.SmallBasic.Library.Primitive gray;
