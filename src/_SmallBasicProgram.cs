@@ -12,7 +12,7 @@ internal sealed class _SmallBasicProgram
         i = ((Primitive)(0.000000));
         route = ((Primitive)(2.000000));
         num = ((Primitive)(0.000000));
-        a = ((Primitive)(0.000000));
+        stop = ((Primitive)(0.000000));
         gray = ((Primitive)(0.000000));
         col = ((Primitive)(0.000000));
         go = ((Primitive)(0.000000));
@@ -58,7 +58,7 @@ internal sealed class _SmallBasicProgram
             left();
             while (true)
             {
-                if (!Primitive.ConvertToBoolean(a < ((Primitive)(1.000000))))
+                if (!Primitive.ConvertToBoolean(stop < ((Primitive)(1.000000))))
                 {
                     break;
                 }
@@ -69,7 +69,7 @@ internal sealed class _SmallBasicProgram
                 SmallBasicEV3Extension.Motor.StartPower(((Primitive)("B")), gray + u * k);
                 if (Primitive.ConvertToBoolean(Primitive.op_And(SmallBasicEV3Extension.Sensor.ReadPercent(((Primitive)(2.000000))) > ((Primitive)(25.000000)), SmallBasicEV3Extension.Sensor.ReadPercent(((Primitive)(2.000000))) < ((Primitive)(32.000000)))))
                 {
-                    a = ((Primitive)(1.000000));
+                    stop = ((Primitive)(1.000000));
                 }
             }
             SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
@@ -82,7 +82,7 @@ internal sealed class _SmallBasicProgram
             right();
             while (true)
             {
-                if (!Primitive.ConvertToBoolean(a < ((Primitive)(1.000000))))
+                if (!Primitive.ConvertToBoolean(stop < ((Primitive)(1.000000))))
                 {
                     break;
                 }
@@ -93,7 +93,7 @@ internal sealed class _SmallBasicProgram
                 SmallBasicEV3Extension.Motor.StartPower(((Primitive)("B")), gray + u * k);
                 if (Primitive.ConvertToBoolean(Primitive.op_And(SmallBasicEV3Extension.Sensor.ReadPercent(((Primitive)(3.000000))) > ((Primitive)(25.000000)), SmallBasicEV3Extension.Sensor.ReadPercent(((Primitive)(3.000000))) < ((Primitive)(32.000000)))))
                 {
-                    a = ((Primitive)(1.000000));
+                    stop = ((Primitive)(1.000000));
                 }
             }
             SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
@@ -129,14 +129,14 @@ internal sealed class _SmallBasicProgram
         }
         driveontoline();
         left();
-        a = ((Primitive)(1.000000));
+        stop = ((Primitive)(1.000000));
         while (true)
         {
-            if (!Primitive.ConvertToBoolean(a <= ((Primitive)(6.000000))))
+            if (!Primitive.ConvertToBoolean(stop <= ((Primitive)(6.000000))))
             {
                 break;
             }
-            if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(a == ((Primitive)(2.000000)), a == ((Primitive)(5.000000))), a == ((Primitive)(6.000000)))))
+            if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(stop == ((Primitive)(2.000000)), stop == ((Primitive)(5.000000))), stop == ((Primitive)(6.000000)))))
             {
                 SmallBasicEV3Extension.Motor.ResetCount(((Primitive)("BC")));
                 while (true)
@@ -180,37 +180,37 @@ internal sealed class _SmallBasicProgram
             }
             SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
             SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(30.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
-            if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(Primitive.op_Or(a == ((Primitive)(1.000000)), a == ((Primitive)(2.000000))), a == ((Primitive)(4.000000))), a == ((Primitive)(6.000000)))))
+            if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(Primitive.op_Or(stop == ((Primitive)(1.000000)), stop == ((Primitive)(2.000000))), stop == ((Primitive)(4.000000))), stop == ((Primitive)(6.000000)))))
             {
                 right();
             }
-            else if (Primitive.ConvertToBoolean(Primitive.op_Or(a == ((Primitive)(3.000000)), a == ((Primitive)(5.000000)))))
+            else if (Primitive.ConvertToBoolean(Primitive.op_Or(stop == ((Primitive)(3.000000)), stop == ((Primitive)(5.000000)))))
             {
                 left();
             }
             if (Primitive.ConvertToBoolean(col == ((Primitive)(5.000000))))
             {
-                if (Primitive.ConvertToBoolean(a == ((Primitive)(1.000000))))
+                if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
                     num = ((Primitive)(9.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(2.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
                     num = ((Primitive)(7.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(3.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
                     num = ((Primitive)(6.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(4.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
                     num = ((Primitive)(5.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(5.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
                     num = ((Primitive)(3.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(6.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
                     num = ((Primitive)(2.000000));
                 }
@@ -242,37 +242,37 @@ internal sealed class _SmallBasicProgram
                 SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
                 SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(40.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
                 left();
-                if (Primitive.ConvertToBoolean(a == ((Primitive)(1.000000))))
+                if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
                     num = ((Primitive)(7.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(2.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
                     num = ((Primitive)(6.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(3.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
                     num = ((Primitive)(5.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(4.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
                     num = ((Primitive)(3.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(5.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
                     num = ((Primitive)(2.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(6.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
                     num = ((Primitive)(0.000000));
                 }
                 gotoline();
-                if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(a == ((Primitive)(1.000000)), a == ((Primitive)(3.000000))), a == ((Primitive)(5.000000)))))
+                if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(stop == ((Primitive)(1.000000)), stop == ((Primitive)(3.000000))), stop == ((Primitive)(5.000000)))))
                 {
                     left();
                     SmallBasicEV3Extension.Motor.MoveSync(((Primitive)("BC")), ((Primitive)(20.000000)), -((Primitive)(20.000000)), ((Primitive)(15.000000)), ((Primitive)("true")));
                 }
-                else if (Primitive.ConvertToBoolean(Primitive.op_Or(a == ((Primitive)(2.000000)), a == ((Primitive)(4.000000)))))
+                else if (Primitive.ConvertToBoolean(Primitive.op_Or(stop == ((Primitive)(2.000000)), stop == ((Primitive)(4.000000)))))
                 {
                     right();
                     SmallBasicEV3Extension.Motor.MoveSync(((Primitive)("BC")), -((Primitive)(20.000000)), ((Primitive)(20.000000)), ((Primitive)(15.000000)), ((Primitive)("true")));
@@ -280,42 +280,42 @@ internal sealed class _SmallBasicProgram
             }
             else if (Primitive.ConvertToBoolean(col == ((Primitive)(4.000000))))
             {
-                if (Primitive.ConvertToBoolean(a == ((Primitive)(1.000000))))
+                if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
                     num = ((Primitive)(2.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(2.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
                     num = ((Primitive)(1.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(3.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
                     num = ((Primitive)(1.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(4.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
                     num = ((Primitive)(2.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(5.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
                     num = ((Primitive)(1.000000));
                 }
-                else if (Primitive.ConvertToBoolean(a == ((Primitive)(6.000000))))
+                else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
                     num = ((Primitive)(0.000000));
                 }
                 gotoline();
                 driveontoline();
-                if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(a == ((Primitive)(1.000000)), a == ((Primitive)(3.000000))), a == ((Primitive)(5.000000)))))
+                if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(stop == ((Primitive)(1.000000)), stop == ((Primitive)(3.000000))), stop == ((Primitive)(5.000000)))))
                 {
                     right();
                 }
-                else if (Primitive.ConvertToBoolean(Primitive.op_Or(a == ((Primitive)(2.000000)), a == ((Primitive)(4.000000)))))
+                else if (Primitive.ConvertToBoolean(Primitive.op_Or(stop == ((Primitive)(2.000000)), stop == ((Primitive)(4.000000)))))
                 {
                     left();
                 }
             }
-            a = a + ((Primitive)(1.000000));
+            stop = stop + ((Primitive)(1.000000));
         }
         Microsoft.SmallBasic.Library.TextWindow.PauseIfVisible();
         Microsoft.SmallBasic.Library.Internal.SmallBasicApplication.EndProgram();
@@ -461,7 +461,7 @@ internal sealed class _SmallBasicProgram
     private static Microsoft.SmallBasic.Library.Primitive i;
     private static Microsoft.SmallBasic.Library.Primitive route;
     private static Microsoft.SmallBasic.Library.Primitive num;
-    private static Microsoft.SmallBasic.Library.Primitive a;
+    private static Microsoft.SmallBasic.Library.Primitive stop;
     private static Microsoft.SmallBasic.Library.Primitive gray;
     private static Microsoft.SmallBasic.Library.Primitive col;
     private static Microsoft.SmallBasic.Library.Primitive go;
