@@ -11,7 +11,7 @@ internal sealed class _SmallBasicProgram
         max2 = ((Primitive)(0.000000));
         i = ((Primitive)(0.000000));
         route = ((Primitive)(2.000000));
-        num = ((Primitive)(0.000000));
+        crossings = ((Primitive)(0.000000));
         stop = ((Primitive)(0.000000));
         gray = ((Primitive)(0.000000));
         col = ((Primitive)(0.000000));
@@ -52,7 +52,7 @@ internal sealed class _SmallBasicProgram
         Microsoft.SmallBasic.Library.Program.Delay(((Primitive)(50.000000)));
         if (Primitive.ConvertToBoolean(route == ((Primitive)(1.000000))))
         {
-            num = ((Primitive)(2.000000));
+            crossings = ((Primitive)(2.000000));
             gotoline();
             driveontoline();
             left();
@@ -76,7 +76,7 @@ internal sealed class _SmallBasicProgram
         }
         else if (Primitive.ConvertToBoolean(route == ((Primitive)(2.000000))))
         {
-            num = ((Primitive)(6.000000));
+            crossings = ((Primitive)(6.000000));
             gotoline();
             driveontoline();
             right();
@@ -116,7 +116,7 @@ internal sealed class _SmallBasicProgram
             SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(40.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
             right();
             SmallBasicEV3Extension.Motor.MoveSync(((Primitive)("BC")), -((Primitive)(20.000000)), ((Primitive)(20.000000)), ((Primitive)(23.000000)), ((Primitive)("true")));
-            num = ((Primitive)(1.000000));
+            crossings = ((Primitive)(1.000000));
             gotoline();
         }
         else if (Primitive.ConvertToBoolean(route == ((Primitive)(2.000000))))
@@ -124,7 +124,7 @@ internal sealed class _SmallBasicProgram
             SmallBasicEV3Extension.Motor.Move(((Primitive)("BC")), ((Primitive)(40.000000)), ((Primitive)(85.000000)), ((Primitive)("true")));
             left();
             SmallBasicEV3Extension.Motor.MoveSync(((Primitive)("BC")), ((Primitive)(20.000000)), -((Primitive)(20.000000)), ((Primitive)(23.000000)), ((Primitive)("true")));
-            num = ((Primitive)(5.000000));
+            crossings = ((Primitive)(5.000000));
             gotoline();
         }
         driveontoline();
@@ -192,27 +192,27 @@ internal sealed class _SmallBasicProgram
             {
                 if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
-                    num = ((Primitive)(9.000000));
+                    crossings = ((Primitive)(9.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
-                    num = ((Primitive)(7.000000));
+                    crossings = ((Primitive)(7.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
-                    num = ((Primitive)(6.000000));
+                    crossings = ((Primitive)(6.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
-                    num = ((Primitive)(5.000000));
+                    crossings = ((Primitive)(5.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
-                    num = ((Primitive)(3.000000));
+                    crossings = ((Primitive)(3.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
-                    num = ((Primitive)(2.000000));
+                    crossings = ((Primitive)(2.000000));
                 }
                 gotoline();
                 driveontoline();
@@ -244,27 +244,27 @@ internal sealed class _SmallBasicProgram
                 left();
                 if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
-                    num = ((Primitive)(7.000000));
+                    crossings = ((Primitive)(7.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
-                    num = ((Primitive)(6.000000));
+                    crossings = ((Primitive)(6.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
-                    num = ((Primitive)(5.000000));
+                    crossings = ((Primitive)(5.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
-                    num = ((Primitive)(3.000000));
+                    crossings = ((Primitive)(3.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
-                    num = ((Primitive)(2.000000));
+                    crossings = ((Primitive)(2.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
-                    num = ((Primitive)(0.000000));
+                    crossings = ((Primitive)(0.000000));
                 }
                 gotoline();
                 if (Primitive.ConvertToBoolean(Primitive.op_Or(Primitive.op_Or(stop == ((Primitive)(1.000000)), stop == ((Primitive)(3.000000))), stop == ((Primitive)(5.000000)))))
@@ -282,27 +282,27 @@ internal sealed class _SmallBasicProgram
             {
                 if (Primitive.ConvertToBoolean(stop == ((Primitive)(1.000000))))
                 {
-                    num = ((Primitive)(2.000000));
+                    crossings = ((Primitive)(2.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(2.000000))))
                 {
-                    num = ((Primitive)(1.000000));
+                    crossings = ((Primitive)(1.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(3.000000))))
                 {
-                    num = ((Primitive)(1.000000));
+                    crossings = ((Primitive)(1.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(4.000000))))
                 {
-                    num = ((Primitive)(2.000000));
+                    crossings = ((Primitive)(2.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(5.000000))))
                 {
-                    num = ((Primitive)(1.000000));
+                    crossings = ((Primitive)(1.000000));
                 }
                 else if (Primitive.ConvertToBoolean(stop == ((Primitive)(6.000000))))
                 {
-                    num = ((Primitive)(0.000000));
+                    crossings = ((Primitive)(0.000000));
                 }
                 gotoline();
                 driveontoline();
@@ -427,7 +427,7 @@ internal sealed class _SmallBasicProgram
         i = ((Primitive)(1.000000));
         while (true)
         {
-            if (!Primitive.ConvertToBoolean(i <= num))
+            if (!Primitive.ConvertToBoolean(i <= crossings))
             {
                 break;
             }
@@ -446,7 +446,7 @@ internal sealed class _SmallBasicProgram
                 SmallBasicEV3Extension.Motor.StartPower(((Primitive)("B")), gray + u * k);
             }
             SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("FALSE")));
-            if (Primitive.ConvertToBoolean(i != num))
+            if (Primitive.ConvertToBoolean(i != crossings))
             {
                 SmallBasicEV3Extension.Motor.Move(((Primitive)("Bc")), ((Primitive)(20.000000)), ((Primitive)(50.000000)), ((Primitive)("true")));
             }
@@ -460,7 +460,7 @@ internal sealed class _SmallBasicProgram
     private static Microsoft.SmallBasic.Library.Primitive max2;
     private static Microsoft.SmallBasic.Library.Primitive i;
     private static Microsoft.SmallBasic.Library.Primitive route;
-    private static Microsoft.SmallBasic.Library.Primitive num;
+    private static Microsoft.SmallBasic.Library.Primitive crossings;
     private static Microsoft.SmallBasic.Library.Primitive stop;
     private static Microsoft.SmallBasic.Library.Primitive gray;
     private static Microsoft.SmallBasic.Library.Primitive col;
