@@ -15,7 +15,7 @@ internal sealed class _SmallBasicProgram
         stop = ((Primitive)(0.000000));
         gray = ((Primitive)(0.000000));
         col = ((Primitive)(0.000000));
-        go = ((Primitive)(0.000000));
+        found = ((Primitive)(0.000000));
         SmallBasicEV3Extension.Sensor.SetMode(((Primitive)(4.000000)), ((Primitive)(2.000000)));
         SmallBasicEV3Extension.Sensor.SetMode(((Primitive)(2.000000)), ((Primitive)(0.000000)));
         SmallBasicEV3Extension.Sensor.SetMode(((Primitive)(3.000000)), ((Primitive)(0.000000)));
@@ -374,24 +374,24 @@ internal sealed class _SmallBasicProgram
     {
         while (true)
         {
-            if (!Primitive.ConvertToBoolean(go != ((Primitive)(1.000000))))
+            if (!Primitive.ConvertToBoolean(found != ((Primitive)(1.000000))))
             {
                 break;
             }
             SmallBasicEV3Extension.Motor.StartPower(((Primitive)("BC")), ((Primitive)(15.000000)));
             if (Primitive.ConvertToBoolean(SmallBasicEV3Extension.Sensor.ReadRawValue(((Primitive)(4.000000)), ((Primitive)(0.000000))) == ((Primitive)(4.000000))))
             {
-                go = ((Primitive)(1.000000));
+                found = ((Primitive)(1.000000));
                 col = ((Primitive)(4.000000));
             }
             else if (Primitive.ConvertToBoolean(SmallBasicEV3Extension.Sensor.ReadRawValue(((Primitive)(4.000000)), ((Primitive)(0.000000))) == ((Primitive)(5.000000))))
             {
-                go = ((Primitive)(1.000000));
+                found = ((Primitive)(1.000000));
                 col = ((Primitive)(5.000000));
             }
         }
         SmallBasicEV3Extension.Motor.Stop(((Primitive)("BC")), ((Primitive)("true")));
-        go = ((Primitive)(0.000000));
+        found = ((Primitive)(0.000000));
     }
     internal static void sen1()
     {
@@ -464,7 +464,7 @@ internal sealed class _SmallBasicProgram
     private static Microsoft.SmallBasic.Library.Primitive stop;
     private static Microsoft.SmallBasic.Library.Primitive gray;
     private static Microsoft.SmallBasic.Library.Primitive col;
-    private static Microsoft.SmallBasic.Library.Primitive go;
+    private static Microsoft.SmallBasic.Library.Primitive found;
     private static Microsoft.SmallBasic.Library.Primitive s1;
     private static Microsoft.SmallBasic.Library.Primitive s2;
     private static Microsoft.SmallBasic.Library.Primitive u;
